@@ -96,6 +96,11 @@ public class MainController : BaseController {
         iTween.MoveTo(gameGuide, Vector3.right * 10, .3f);
     }
 
+    // Reports the level's best score to the leaderboard.
+    void ReportScore() {
+        Social.ReportScore(Bravivio.Utils.GetBestScore(level), "best_score_" + level, null);
+    }
+
     /// <summary>
     /// Receives the iTween ValueTo values and fades the overlay alpha between 0 and 0.4.
     /// </summary>
