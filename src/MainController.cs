@@ -126,6 +126,7 @@ public class MainController : BaseController {
     public void ShareButtonClick() {
         if (!FB.IsInitialized) {
             Toast.instance.ShowMessage("Something went wrong. Please try again later", 1.5f);
+            return;
         }
 
         if(FB.IsLoggedIn) {

@@ -45,7 +45,7 @@ public class MicrophoneInput : MonoBehaviour {
 		//Start recording and store the audio captured from the microphone at the AudioClip in the AudioSource
 		myAudio.clip = Microphone.Start(deviceName, true, 10, 44100); 
 		myAudio.loop = true; // Set the AudioClip to loop
-		while (!(Microphone.GetPosition(null) > 0)){} // Wait until the recording has started
+		while (!(Microphone.GetPosition(deviceName) > 0)){} // Wait until the recording has started
 		myAudio.Play(); // Play the audio source!
 	}
 
