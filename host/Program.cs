@@ -64,7 +64,7 @@ public static class Program {
     body.gameObject.AddComponent<Animator>();
     body.gameObject.AddComponent<CircleCollider2D>();
     var player = body.gameObject.AddComponent<Player>();
-    (player.platformLayerMark.value, player.dist2Ground) = (1 << 8, 0.6f);
+    (player.platformLayerMask.value, player.dist2Ground) = (1 << 8, 0.6f);
     (player.rightPoint = Add<Transform>("Front", 0.6f, -0.3f)).parent = body.transform;
     (player.leftFootPoint = Add<Transform>("Foot", 0, -0.6f)).parent = body.transform;
     Add<Camera>("Main Camera").gameObject.AddComponent<Camera2DFollow>().target = body.transform;

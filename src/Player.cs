@@ -8,7 +8,7 @@ public class Player : MonoBehaviour
     public static Player instance;
 
     public bool isGrounded = false;
-    public LayerMask platformLayerMark;
+    public LayerMask platformLayerMask;
 
     public float loudness;
     public float dist2Ground;
@@ -41,14 +41,14 @@ public class Player : MonoBehaviour
 	
     void FixedUpdate()
     {
-        isGrounded = Physics2D.OverlapCircle(transform.position, dist2Ground, platformLayerMark);
+        isGrounded = Physics2D.OverlapCircle(transform.position, dist2Ground, platformLayerMask);
 
         if (isGrounded)
         {
             // Grounded but the front point touches a platform while the foot point does not: treat
             // as airborne so the jump branch climbs the step.
-            bool rightCheck = Physics2D.Raycast(transform.position, (rightPoint.position - transform.position), (rightPoint.position - transform.position).magnitude, platformLayerMark);
-            bool leftCheck = Physics2D.Raycast(transform.position, (leftFootPoint.position - transform.position), (leftFootPoint.position - transform.position).magnitude, platformLayerMark);
+            bool rightCheck = Physics2D.Raycast(transform.position, (rightPoint.position - transform.position), (rightPoint.position - transform.position).magnitude, platformLayerMask);
+            bool leftCheck = Physics2D.Raycast(transform.position, (leftFootPoint.position - transform.position), (leftFootPoint.position - transform.position).magnitude, platformLayerMask);
             bool rightOnly = rightCheck && !leftCheck;
 
             if (rightOnly)
